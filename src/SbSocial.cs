@@ -209,6 +209,15 @@ public class SbSocial : MonoBehaviour
 
     static void _ProgressAch(CallItem call)
     {
+        // Google Play takes no percentage: 100 unlocks, anything below is only logged.
+        if (call.Progress >= 100)
+        {
+            _UnlockAch(call);
+        }
+        else
+        {
+            Debug.Log(string.Format("Progress achievement {0}: {1}%", call.Achievement.GooglePlayId, call.Progress));
+        }
     }
 
     static void _UnlockAch(CallItem call)
