@@ -280,12 +280,12 @@ public class GameTests
     /// <summary>
     /// Builds the level anew, as a later start, setting the promo buttons' ResetAfterDays first.
     /// </summary>
-    static void Restart(int promoDays, int facebookDays)
+    static void Restart(int days)
     {
         Engine.Reset();
         Load(2);
-        GameObject.Find("PromoButton").GetComponent<PromoButton>().ResetAfterDays = promoDays;
-        GameObject.Find("PromoButtonFacebook").GetComponent<PromoButtonFacebook>().ResetAfterDays = facebookDays;
+        GameObject.Find("PromoButton").GetComponent<PromoButton>().ResetAfterDays = days;
+        GameObject.Find("PromoButtonFacebook").GetComponent<PromoButtonFacebook>().ResetAfterDays = days;
         Engine.Frame();
     }
 
@@ -306,19 +306,19 @@ public class GameTests
         {
             PlayerPrefs.SetInt("PromoButton.Days.Promo", today - clickedAgo);
             PlayerPrefs.SetInt("PromoButton.Days.PromoFacebook", today - clickedAgo);
-            Restart(days, days);
+            Restart(days);
             Assert.Equal(shown, GameObject.Find("PromoButton") != null);
             Assert.Equal(shown, GameObject.Find("PromoButtonFacebook") != null);
         }
 
-        Restart(-1, -1);
+        Restart(-1);
         Tap(100, 100);
         Tap(100, 100);
         Tap(250, 100);
         Assert.Equal(1250, Stats.RuneCount);
         Assert.NotNull(GameObject.Find("PromoButton"));
         Assert.Null(GameObject.Find("PromoButtonFacebook"));
-        Restart(-1, -1);
+        Restart(-1);
         Assert.NotNull(GameObject.Find("PromoButtonFacebook"));
     }
 
