@@ -76,11 +76,17 @@ public class LookCamera : MonoBehaviour
 
     void OnEnable()
     {
-        // Mirrors OnDisable, loading only while the object itself is active.
-        if (gameObject.activeSelf)
+        // Mirrors OnDisable, loading only while the object itself is active and holds no sprite,
+        // since a component or parent re-enabled keeps the sprite it had.
+        if (gameObject.activeSelf && mSprite == null)
         {
             LoadSprite();
         }
+    }
+
+    void OnDestroy()
+    {
+        DestroySprite();
     }
 
     public void DestroySprite()

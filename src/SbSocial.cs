@@ -90,6 +90,8 @@ public class SbSocial : MonoBehaviour
             call.Function = null;
         }
         mCallList.Clear();
+        GPGManager.authenticationSucceededEvent -= _AuthOkAndroid;
+        GPGManager.authenticationFailedEvent -= _AuthKoAndroid;
         Instance = null;
         mConnectingIcon = false;
     }

@@ -113,6 +113,7 @@ public class GameTests
         PlayGs.Instance.GameWin();
 
         Assert.Equal(0, Count("Hero(Clone)") + Count("HUD(Clone)") + Count("BonusSpawner(Clone)"));
+        Assert.Empty(GameObject.Find("HeroSprites").GetComponent<SpriteManager>().Sprites);
         Assert.Equal(0, Count("Ennemy") + Count("Boss"));
     }
 
@@ -181,6 +182,11 @@ public class GameTests
         Assert.Empty(other.Sprites);
         hero.SetActive(true);
         Assert.Single(other.Sprites);
+        GameObject parent = new GameObject("Parent");
+        hero.transform.SetParent(parent.transform);
+        parent.SetActive(false);
+        parent.SetActive(true);
+        Assert.Equal(new[] { look.Sprite }, other.Sprites);
 
         look.ReloadSprite("Missing");
         Assert.Contains("Error: SpriteManager 'Missing' cannot be found", mOutput.ToString());
