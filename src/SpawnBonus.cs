@@ -16,7 +16,7 @@ public class SpawnBonus : MonoBehaviour
     void Spawn()
     {
         // Bonus must be assigned. The copy keeps the prefab's own position.
-        GameObject go = Instantiate(Bonus) as GameObject;
+        Instantiate(Bonus);
     }
 
     void Start()
