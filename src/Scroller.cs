@@ -3,12 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 
 ////////////////////////////////////////////////////
+/// <summary>
+/// Endless track. NbBlocs random blocks move along +Z, and those passing the far end are
+/// destroyed and replaced behind the rearmost one.
+/// </summary>
 public class Scroller : MonoBehaviour
 {
-    /// <summary>
-    /// Endless track. NbBlocs random blocks move along +Z, and those passing the far end are
-    /// destroyed and replaced behind the rearmost one.
-    /// </summary>
     public GameObject[] Blocs;
     List<GameObject> mInstances = new List<GameObject>();
     public float MinZ = -100;
