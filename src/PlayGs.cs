@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Xml.Serialization;
 
 /// <summary>
 /// Gameplay state. It spawns the hero, HUD, bonus spawner and a start cover screen, and pushes
