@@ -35,9 +35,9 @@ public static class Stats
         Vector3 p = t.position;
         float w = t.localScale.x / 2, h = t.localScale.y / 2;
         Vector3[] corners = { new Vector3(p.x - w, p.y - h, p.z), new Vector3(p.x - w, p.y + h, p.z), new Vector3(p.x + w, p.y + h, p.z), new Vector3(p.x + w, p.y - h, p.z) };
-        for (int i = 0; i < 4; ++i)
+        for (int i = 0; i < corners.Length; ++i)
         {
-            Gizmos.DrawLine(corners[i], corners[(i + 1) % 4]);
+            Gizmos.DrawLine(corners[i], corners[(i + 1) % corners.Length]);
         }
     }
 }
